@@ -3,8 +3,6 @@ using System;
 using System.Diagnostics;
 using System.Windows;
 using System.Windows.Controls;
-using System.Windows.Ink;
-using System.Windows.Media.Animation;
 using System.Windows.Browser;
 using System.Threading;
 using System.Windows.Threading;
