@@ -10,7 +10,6 @@ using System.Linq;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Browser;
-using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using System.Windows.Input;
 #endregion
@@ -142,7 +141,7 @@ namespace System.Windows.Threading
                 }
                 catch (Exception ex)
                 {
-                    Application.OnUnhandledException(ex is TargetInvocationException ? ex.InnerException : ex);
+                    Application.OnUnhandledException(ex);
                 }
             }
         }
