@@ -56,11 +56,9 @@ namespace IEEE8021xUploader
                 }
             }
 
-            // An https page gets a URL with no port, so requests go to the scheme's default port;
-            // an http page keeps the page's own port. Both use the same host as the page, so
-            // requests stay same-origin.
+            // Both schemes keep the page's own host and port, so requests stay same-origin.
             if (HtmlPage.Document.DocumentUri.AbsoluteUri.StartsWith("https"))
-                _host = "https://" + _ipaddr;
+                _host = "https://" + _ipaddr + ":" + _port;
             else
                 _host = "http://" + _ipaddr + ":" + _port;
 
@@ -175,18 +173,17 @@ namespace IEEE8021xUploader
             if (ofd.ShowDialog() == true)
             {
                 cacertfilename.Text = ofd.File.Name;
-                // The stream stays open and in the field. The Install handlers test this field,
-                // not the text, to decide whether a file was chosen.
+                // The stream stays in the field, closed once read. The Install handlers test this
+                // field, not the text, to decide whether a file was chosen.
                 _fs_ca = ofd.File.OpenRead();
                 if (_fs_ca == null)
                     MessageBox.Show(Strings.MSG_FILEREADERR);
                 else
                 {
                     StreamReader sr = new StreamReader(_fs_ca);
-                    // ReadToEnd consumes the whole stream, so this body runs once. An empty file
-                    // leaves the text field holding its previous value.
-                    while (!sr.EndOfStream)
-                        _caDataStr = sr.ReadToEnd();
+                    // An empty file gives empty text, not the previous file's.
+                    _caDataStr = sr.ReadToEnd();
+                    sr.Close();
                 }
             }
         }
@@ -207,8 +204,8 @@ namespace IEEE8021xUploader
                 else
                 {
                     StreamReader sr = new StreamReader(_fs_clientcerti);
-                    while (!sr.EndOfStream)
-                        _clientCertiDataStr = sr.ReadToEnd();
+                    _clientCertiDataStr = sr.ReadToEnd();
+                    sr.Close();
                 }
             }
         }
@@ -229,16 +226,16 @@ namespace IEEE8021xUploader
                 else
                 {
                     StreamReader sr = new StreamReader(_fs_clientKey);
-                    while (!sr.EndOfStream)
-                        _ClientKeyDataStr = sr.ReadToEnd();
+                    _ClientKeyDataStr = sr.ReadToEnd();
+                    sr.Close();
                 }
             }
         }
 
         private void CAInstallBtn_Click(object sender, RoutedEventArgs e)
         {
-            // Only a missing stream is checked here. The text field is still null if no file was
-            // ever read, so its Length would throw.
+            // Only a missing stream is checked here; a chosen file always leaves its text, maybe
+            // empty, in the text field.
             if (_fs_ca == null)
             {
                 MessageBox.Show(Strings.MSG_FILEREADERR);
@@ -332,19 +329,16 @@ namespace IEEE8021xUploader
             request.ContentType = "application/x-www-form-urlencoded; charset=utf-8";
             request.Method = "POST";
             // Silverlight allows only async HTTP. The request object travels as AsyncState to each
-            // callback.
-            IAsyncResult asyncResult = request.BeginGetRequestStream(new AsyncCallback(BeginRequestStreamCallback), request);
+            // callback; the body is taken now, as a later click overwrites msg.
+            string postData = msg;
+            IAsyncResult asyncResult = request.BeginGetRequestStream(result => BeginRequestStreamCallback(result, postData), request);
         }
 
-        void BeginRequestStreamCallback(IAsyncResult asyncResult)
+        void BeginRequestStreamCallback(IAsyncResult asyncResult, string postData)
         {
             HttpWebRequest request = (HttpWebRequest)asyncResult.AsyncState;
             Stream stream = request.EndGetRequestStream(asyncResult);
 
-            // msg is shared instance state read here on a pool thread, not passed with the
-            // request. A second Install or Delete click before this runs overwrites it, so the
-            // earlier request sends the later body.
-            string postData = msg;
             byte[] postBuffer = Encoding.UTF8.GetBytes(postData);
             stream.Write(postBuffer, 0, postBuffer.Length);
             // The request stream must be closed before BeginGetResponse, or the body is not
@@ -357,7 +351,18 @@ namespace IEEE8021xUploader
         void BeginResponseCallback(IAsyncResult asyncResult)
         {
             HttpWebRequest request = (HttpWebRequest)asyncResult.AsyncState;
-            WebResponse response = request.EndGetResponse(asyncResult);
+            WebResponse response;
+            try
+            {
+                response = request.EndGetResponse(asyncResult);
+            }
+            catch (WebException ex)
+            {
+                // Thrown on this pool thread it would end the plug-in; on the UI thread it is
+                // reported to the page as an unhandled error.
+                Dispatcher.BeginInvoke(() => { throw ex; });
+                return;
+            }
 
             Stream stream = response.GetResponseStream();
             // The response body is never read. Only the fact that a response arrived matters.

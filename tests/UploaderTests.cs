@@ -124,17 +124,15 @@ namespace IEEE8021xUploader.Tests
         }
 
         [Fact]
-        public void AnErrorInAClickIsReportedToThePage()
+        public async Task AFailedRequestIsReportedToThePage()
         {
-            string file = Path.Combine(Path.GetTempPath(), "empty.crt");
-            File.WriteAllText(file, "");
             Open();
-            Plugin.In = new StringReader(file + "\n");
-            Plugin.Click("CABrowseBtn");
-            Plugin.Click("CAInstallBtn");
-            // The report is queued behind the click; this waits for it.
-            Plugin.Run(() => { });
-            Assert.Contains("page: throw new Error(\"Unhandled Error in Silverlight Application " + new NullReferenceException().Message, Output());
+            Task<string> request = NextRequest(HttpStatusCode.InternalServerError);
+            Plugin.Click("ClientKeyDeleteBtn");
+            await request.WaitAsync(TimeSpan.FromSeconds(10));
+            Assert.True(WaitFor("page: throw new Error(\"Unhandled Error in Silverlight Application "));
+            Assert.Contains("(500)", Output());
+            Assert.DoesNotContain("OnSuccessInstall", Output());
             Assert.DoesNotContain("plug-in: unhandled error", Output());
         }
 
@@ -166,11 +164,12 @@ namespace IEEE8021xUploader.Tests
             return name;
         }
 
-        // Takes the next request on the test's device and answers 200.
-        private async Task<string> NextRequest()
+        // Takes the next request on the test's device and answers with the status.
+        private async Task<string> NextRequest(HttpStatusCode status = HttpStatusCode.OK)
         {
             HttpListenerContext context = await _device.GetContextAsync();
             string request = context.Request.HttpMethod + " " + context.Request.Url.AbsolutePath + " " + new StreamReader(context.Request.InputStream).ReadToEnd();
+            context.Response.StatusCode = (int)status;
             context.Response.Close();
             return request;
         }
