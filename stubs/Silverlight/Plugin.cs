@@ -30,17 +30,15 @@ namespace System.Windows.Interop
 
         public static Uri DocumentUri { get; private set; }
 
-        public static Application Start(Uri documentUri, IDictionary<string, string> initParams, Func<Application> create)
+        public static void Start(Uri documentUri, IDictionary<string, string> initParams, Func<Application> create)
         {
             DocumentUri = documentUri;
-            Application application = null;
             Run(() =>
             {
-                application = create();
+                Application application = create();
                 application.Host.InitParams = initParams;
                 application.OnStartup(new StartupEventArgs(initParams));
             });
-            return application;
         }
 
         public static void Close()
