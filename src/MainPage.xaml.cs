@@ -10,9 +10,6 @@ using System.Text;
 using System.Windows.Controls.Primitives;
 using System.Threading;
 using IEEE8021xUploader.Resources;
-using System.Windows.Browser;
-using System.Windows.Controls;
-using System.Windows.Media;
 #endregion
 
 namespace IEEE8021xUploader
