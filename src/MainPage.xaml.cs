@@ -328,7 +328,7 @@ namespace IEEE8021xUploader
             // Silverlight allows only async HTTP. The request object travels as AsyncState to each
             // callback; the body is taken now, as a later click overwrites msg.
             string postData = msg;
-            IAsyncResult asyncResult = request.BeginGetRequestStream(result => BeginRequestStreamCallback(result, postData), request);
+            request.BeginGetRequestStream(result => BeginRequestStreamCallback(result, postData), request);
         }
 
         void BeginRequestStreamCallback(IAsyncResult asyncResult, string postData)
